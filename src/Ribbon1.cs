@@ -537,6 +537,46 @@ namespace TryAddin
 
 		}
 
+		/// <summary>
+		/// Walks the selection, or from the caret to the end of the document when nothing is
+		/// selected, word by word: each run of characters that IsValid accepts with opt 1 is
+		/// selected, handed to HyphWord and written back by TypeHyphenation. nShift follows the
+		/// characters inserted or removed so far, so the positions of the next words stay right.
+		/// </summary>
+		private void HyphDoc(bool bForward, int nSymbol, ushort wLangID)
+		{
+			Word.Selection sel = ((Word.Application)Globals.ThisAddIn.Application).Selection;
+			bool bSelection = sel.Start != sel.End;
+			int nStart = sel.Start;
+			int nEnd = bSelection ? sel.End : ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Content.End;
+			Object start = nStart;
+			Object end = nEnd;
+			string strText = ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Range(ref start, ref end).Text;
+			int nShift = 0;
+			int nDialog = bSelection ? DIALOG_END_OF_SELECTION : ((nStart == 0) ? DIALOG_END_OF_ALL : DIALOG_END_OF_DOCUMENT);
+
+			for (int i = 0; i < strText.Length; i++)
+			{
+				if (!IsValid(strText.Substring(i, 1), wLangID, 1)) continue;
+				int j = i;
+				while (j < strText.Length && IsValid(strText.Substring(j, 1), wLangID, 1)) j++;
+				int nWordEnd = nStart + nShift + j;
+				sel.SetRange(nStart + nShift + i, nWordEnd);
+				string BufferOut = HyphWord(strText.Substring(i, j - i), bForward, nSymbol);
+				if (BufferOut == "StopThisProcessRightNow")
+				{
+					nDialog = DIALOG_USER_BREAK;
+					break;
+				}
+				TypeHyphenation(bForward, nSymbol, BufferOut);
+				nShift += sel.End - nWordEnd;
+				i = j;
+			}
+			// The removal dialogs follow the hyphenation ones in the same order.
+			if (!bForward) nDialog += DIALOG_END_OF_DOCUMENT_UNHY - DIALOG_END_OF_DOCUMENT;
+			ShowEndOfSomethingDialog(nDialog);
+		}
+
         /// <summary>
         /// Kept in fields and not locals so the garbage collector cannot reclaim the delegates
         /// while native code still calls through their function pointers.
@@ -752,6 +792,49 @@ namespace TryAddin
 	
 	        ((Word.Application)Globals.ThisAddIn.Application).Selection.Start = SelStart;
 	        ((Word.Application)Globals.ThisAddIn.Application).Selection.End = SelEnd;
+        }
+
+        /// <summary>
+        /// Native service callback, by the "Service parameters" codes. The two questions answer 1
+        /// or 0 in RetCode. RetriveSelection copies at most StrLen chars, its '\0' included, and
+        /// returns the count copied without the '\0'.
+        /// </summary>
+        private void ORFO_ServiceCallBack(int Command, ref int RetCode, IntPtr lpReplStr, int StrLen)
+        {
+            Word.Selection sel = ((Word.Application)Globals.ThisAddIn.Application).Selection;
+            int nDocEnd = ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Content.End;
+            switch (Command)
+            {
+                case IsBeginningOfDocument:
+                    RetCode = (sel.Start == 0) ? 1 : 0;
+                    break;
+                case IsEndOfDocument:
+                    RetCode = (sel.End == nDocEnd) ? 1 : 0;
+                    break;
+                case GoToBeginningOfDocument:
+                    sel.SetRange(0, 0);
+                    break;
+                case GoToEndOfDocument:
+                    sel.SetRange(nDocEnd, nDocEnd);
+                    break;
+                case PreserveSelection:
+                    SelStart = sel.Start;
+                    SelEnd = sel.End;
+                    SelWas = SelStart != SelEnd;
+                    break;
+                case RestoreSelection:
+                    sel.SetRange(SelStart, SelEnd);
+                    break;
+                case ReplaceSelection:
+                    sel.Text = Marshal.PtrToStringUni(lpReplStr, StrLen);
+                    break;
+                case RetriveSelection:
+                    string strSel = sel.Text;
+                    if (strSel.Length > StrLen - 1) strSel = strSel.Substring(0, StrLen - 1);
+                    Marshal.Copy((strSel + "\0").ToCharArray(), 0, lpReplStr, strSel.Length + 1);
+                    RetCode = strSel.Length;
+                    break;
+            }
         }
 
 		/// <summary>

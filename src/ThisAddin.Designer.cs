@@ -2,6 +2,24 @@ namespace TryAddin
 {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "9.0.0.0")]
+    public sealed partial class ThisAddIn : Microsoft.Office.Tools.AddIn
+    {
+        internal Microsoft.Office.Interop.Word.Application Application;
+
+        public ThisAddIn(global::System.IServiceProvider RuntimeCallback) : base(RuntimeCallback)
+        {
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            this.Application = this.GetHostItem<Microsoft.Office.Interop.Word.Application>(typeof(Microsoft.Office.Interop.Word.Application), "Application");
+            Globals.ThisAddIn = this;
+        }
+    }
+    
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "9.0.0.0")]
     internal sealed class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection
     {
         internal Ribbon1 Ribbon1

@@ -315,6 +315,33 @@ namespace TryAddin
     }
 
     /// <summary>
+    /// Makes the open document whose window caption or name is given the active one. An unknown
+    /// name leaves the active document as it is.
+    /// </summary>
+    public static void Activate(IntPtr lpStr, int nLength)
+    {
+      String pName = Marshal.PtrToStringUni(lpStr, nLength);
+      foreach (Word.Document doc in Globals.ThisAddIn.Application.Documents)
+      {
+        if (doc.ActiveWindow.Caption == pName || doc.Name == pName)
+        {
+          doc.Activate();
+          return;
+        }
+      }
+    }
+
+    public static void AtStartOfDocument(ref int IsAtStart)
+    {
+      IsAtStart = (Globals.ThisAddIn.Application.Selection.Start == 0) ? 1 : 0;
+    }
+
+    public static void AtEndOfDocument(ref int RetCode)
+    {
+      RetCode = (Globals.ThisAddIn.Application.Selection.End == Globals.ThisAddIn.Application.ActiveDocument.Content.End) ? 1 : 0;
+    }
+
+    /// <summary>
     /// Only a flag equal to wdMove moves to the start. Every other value extends the selection.
     /// </summary>
     public static void StartOfDocument(int nFlag)
@@ -506,6 +533,62 @@ namespace TryAddin
     }
 
     /// <summary>
+    /// Sets Same to WordBasic's CmpBookmarks code: 0 same, 1 bm1 wholly after bm2, 2 wholly before,
+    /// 3 after and overlapping, 4 before and overlapping, 5 bm1 encloses bm2, 6 bm2 encloses bm1,
+    /// 7 same start and bm1 longer, 8 same start and bm2 longer, 9 same end and bm1 longer, 10 same
+    /// end and bm2 longer, 11 bm1 after and adjacent, 12 before and adjacent, 13 one or both missing.
+    /// </summary>
+    public static void CmpBookMarks(ref int Same, IntPtr lpBookmark1, int nLength1, IntPtr lpBookmark2, int nLength2)
+    {
+      object Index1 = (object)Marshal.PtrToStringUni(lpBookmark1, nLength1);
+      object Index2 = (object)Marshal.PtrToStringUni(lpBookmark2, nLength2);
+      Word.Bookmarks marks = Globals.ThisAddIn.Application.ActiveDocument.Bookmarks;
+      if (!marks.Exists((String)Index1) || !marks.Exists((String)Index2))
+      {
+        Same = 13;
+        return;
+      }
+      int nStart1 = marks.Item(ref Index1).Start, nEnd1 = marks.Item(ref Index1).End;
+      int nStart2 = marks.Item(ref Index2).Start, nEnd2 = marks.Item(ref Index2).End;
+      if (nStart1 == nStart2 && nEnd1 == nEnd2) Same = 0;
+      else if (nStart1 == nEnd2) Same = 11;
+      else if (nEnd1 == nStart2) Same = 12;
+      else if (nStart1 > nEnd2) Same = 1;
+      else if (nEnd1 < nStart2) Same = 2;
+      else if (nStart1 == nStart2) Same = (nEnd1 > nEnd2) ? 7 : 8;
+      else if (nEnd1 == nEnd2) Same = (nStart1 < nStart2) ? 9 : 10;
+      else if (nStart1 < nStart2 && nEnd1 > nEnd2) Same = 5;
+      else if (nStart1 > nStart2 && nEnd1 < nEnd2) Same = 6;
+      else Same = (nStart1 > nStart2) ? 3 : 4;
+    }
+
+    public static void DeleteBookMark1(IntPtr lpString, int nLength)
+    {
+      object Index = (object)Marshal.PtrToStringUni(lpString, nLength);
+      if (Globals.ThisAddIn.Application.ActiveDocument.Bookmarks.Exists((String)Index))
+      {
+        Globals.ThisAddIn.Application.ActiveDocument.Bookmarks.Item(ref Index).Delete();
+      }
+    }
+
+    /// <summary>
+    /// Puts a collapsed bookmark named bm2 at the start of bm1, or collapses bm1 to its start when
+    /// bm2 is empty. A missing bm1 does nothing.
+    /// </summary>
+    public static void SetStartOfBookMark(IntPtr lpBookmark1, int nLength1, IntPtr lpBookmark2, int nLength2)
+    {
+      object Index = (object)Marshal.PtrToStringUni(lpBookmark1, nLength1);
+      String pName2 = (nLength2 > 0) ? Marshal.PtrToStringUni(lpBookmark2, nLength2) : "";
+      Word.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
+      if (doc.Bookmarks.Exists((String)Index))
+      {
+        object Start = (object)doc.Bookmarks.Item(ref Index).Start;
+        object Range = (object)doc.Range(ref Start, ref Start);
+        doc.Bookmarks.Add((pName2.Length > 0) ? pName2 : (String)Index, ref Range);
+      }
+    }
+
+    /// <summary>
     /// Looks up the top-level window whose title is the application caption. When none is found, it
     /// falls back to whichever window has keyboard focus.
     /// </summary>
@@ -576,9 +659,9 @@ namespace TryAddin
       object NoMatch = (object)false;
       object FindText = (object)Marshal.PtrToStringUni(lpStr,nLength);
       object Forward = (object)(fTowardsBegin == 0);
-      // Wildcards are switched on only when '[' or '<' appears after the first character. For
-      // example "a[bc]" matches with wildcards, but "<word" is searched as plain text.
-      object MatchWildcards = (object)((Marshal.PtrToStringUni(lpStr, nLength)).IndexOfAny(new char[]{'[','<'}) > 0);
+      // Wildcards are switched on when '[' or '<' appears anywhere, the first character included.
+      // For example "a[bc]" and "<word" both match with wildcards.
+      object MatchWildcards = (object)((Marshal.PtrToStringUni(lpStr, nLength)).IndexOfAny(new char[]{'[','<'}) >= 0);
       object MatchCase = (object)(fMatchCase != 0);
       Globals.ThisAddIn.Application.Selection.Find.ClearFormatting();
       // The wildcard flag is passed in both the whole-word and wildcard positions. The search
