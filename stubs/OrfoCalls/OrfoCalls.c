@@ -95,8 +95,7 @@ static unsigned inf(const char *want, int base, unsigned def)
     if (!(f = fopen(path, "r")))
         return def;
     while (fgets(line, sizeof line, f)) {
-        s = strncmp(line, "\xEF\xBB\xBF", 3) ? line : line + 3;
-        if (sscanf(s, " %63[^= \t\r\n] = %63s", key, val) == 2 && !strcasecmp(key, want)) {
+        if (sscanf(line, " %63[^= \t\r\n] = %63s", key, val) == 2 && !strcasecmp(key, want)) {
             def = strtoul(val, NULL, base);
             break;
         }
@@ -245,8 +244,6 @@ static unsigned find(void *cbFind, void *cbSel, void *cbService, int repl)
     uint16_t what[1024], with[1024], tpl[1030], found[256], sel[256], r[1300], *src;
     char b1[1024], b2[4096];
     int wn, rn = 0, tn = 0, wild, s = 0, e = 0, ret, ws, we, got, rc, rl, fl, i, n = 0, it;
-    if (!cbFind || !cbSel || (repl && !cbService))
-        return 1;
     wn = field("Find: ", what, 1024);
     if (repl)
         rn = field("Replace with: ", with, 1024);
