@@ -100,7 +100,7 @@ namespace Example
                     nRun = -1;
                 }
             }
-            Word.Dialog dlg = app.Dialogs[Word.WdWordDialog.wdDialogFileSummaryInfo];
+            dynamic dlg = app.Dialogs[Word.WdWordDialog.wdDialogFileSummaryInfo];
             Console.WriteLine("-- status bar: " + app.StatusBar);
             Console.WriteLine("-- title: " + dlg.Title);
             Console.WriteLine("-- keywords: " + dlg.KeyWords);

@@ -180,7 +180,7 @@ namespace TryAddin
     /// <summary>
     /// Reads the current title and keywords from the summary dialog, overwrites only those whose
     /// length is positive, then applies them through Execute. Dialog members are reached by late
-    /// binding because Word.Dialog does not declare them.
+    /// binding on the dialog object's own type because Word.Dialog does not declare them.
     /// </summary>
     public static void FileSummaryInfo(IntPtr Title, int nTLength, IntPtr KeyWords, int nKWLength)
     {
@@ -188,7 +188,7 @@ namespace TryAddin
       String pKeyWords = "";
 
       Word.Dialog dlg = Globals.ThisAddIn.Application.Dialogs[Word.WdWordDialog.wdDialogFileSummaryInfo];
-      Type dlgType = typeof(Word.Dialog);
+      Type dlgType = dlg.GetType();
       pTitle = (String)dlgType.InvokeMember("Title", BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public, null, dlg, null);
       pKeyWords = (String)dlgType.InvokeMember("KeyWords", BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public, null, dlg, null);
       if (nTLength > 0)

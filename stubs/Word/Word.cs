@@ -245,15 +245,21 @@ namespace Microsoft.Office.Interop.Word
     {
         readonly Application app;
         internal Dialogs(Application app) => this.app = app;
-        public Dialog this[WdWordDialog Index] => new Dialog(app.ActiveDocument);
+        public Dialog this[WdWordDialog Index] => new SummaryInfoDialog(app.ActiveDocument);
+    }
+
+    // As in Word, the Dialog type declares no dialog fields; callers reach them by late binding.
+    public interface Dialog
+    {
+        void Execute();
     }
 
     // The summary-info dialog: Title and KeyWords are filled from the document, Execute writes
     // them back.
-    public class Dialog
+    public class SummaryInfoDialog : Dialog
     {
         readonly Document doc;
-        internal Dialog(Document doc)
+        internal SummaryInfoDialog(Document doc)
         {
             this.doc = doc;
             Title = doc.Title;
