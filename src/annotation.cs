@@ -675,12 +675,12 @@ namespace TryAddin
     
     /// <summary>
     /// The first word usually carries its trailing spaces, and these are trimmed one character at a
-    /// time.
+    /// time. A word of spaces alone is trimmed to a caret at its start.
     /// </summary>
     public static void SelectCurWord()
     {
       Globals.ThisAddIn.Application.Selection.Words.First.Select();
-      while(Globals.ThisAddIn.Application.Selection.Text[Globals.ThisAddIn.Application.Selection.Text.Length - 1] == ' ')
+      while(Globals.ThisAddIn.Application.Selection.End > Globals.ThisAddIn.Application.Selection.Start && Globals.ThisAddIn.Application.Selection.Text[Globals.ThisAddIn.Application.Selection.Text.Length - 1] == ' ')
       {
         Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.End - 1;
       }

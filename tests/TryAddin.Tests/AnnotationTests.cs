@@ -108,6 +108,17 @@ namespace TryAddin.Tests
             Assert.Same(second, Host.App.ActiveDocument);
         }
 
+        [Fact]
+        public void SelectCurWordTrimsTheTrailingSpacesEvenOfAWordOfSpaces()
+        {
+            Host.Open("кот  и", 1);
+            Annotation.SelectCurWord();
+            Assert.Equal("кот", Host.App.Selection.Text);
+            Host.Open("  кот", 1);
+            Annotation.SelectCurWord();
+            Assert.Equal(0, Host.App.Selection.End);
+        }
+
         static void FindPattern(string strTemplate)
         {
             Annotation.FindPattern(Host.Str(strTemplate), strTemplate.Length, 0, 0);
