@@ -595,7 +595,9 @@ namespace TryAddin
     public static void GetHwnd(ref int lpHWND)
     {
       String pWindowName = Globals.ThisAddIn.Application.Caption + '\0';
-      lpHWND = FindWindow(IntPtr.Zero, Marshal.StringToBSTR(pWindowName));
+      IntPtr pBstrName = Marshal.StringToBSTR(pWindowName);
+      lpHWND = FindWindow(IntPtr.Zero, pBstrName);
+      Marshal.FreeBSTR(pBstrName);
       if (lpHWND == 0)
       {
         lpHWND = GetFocus();
