@@ -85,7 +85,7 @@ namespace TryAddin
             ushort Lid = 1049;
             try
             {
-                Lid = Convert.ToUInt16(((Word.Application)Globals.ThisAddIn.Application).Selection.LanguageID);
+                Lid = Convert.ToUInt16(Globals.ThisAddIn.Application.Selection.LanguageID);
                 ValidateLid(ref Lid);
             }
             catch (Exception ex) { }
@@ -138,7 +138,7 @@ namespace TryAddin
             string szTextSel = "";
             try
             {
-                Word.Selection sel = ((Word.Application)Globals.ThisAddIn.Application).Selection;
+                Word.Selection sel = Globals.ThisAddIn.Application.Selection;
                 szTextSel = sel.Text;
 
                 if (sel.Range.Start != sel.Range.End)
@@ -295,9 +295,9 @@ namespace TryAddin
         {
             try
             {
-                if (((Word.Application)Globals.ThisAddIn.Application).Selection != null)
+                if (Globals.ThisAddIn.Application.Selection != null)
                 {
-                    ushort wLangID = Convert.ToUInt16(((Word.Application)Globals.ThisAddIn.Application).Selection.LanguageID);
+                    ushort wLangID = Convert.ToUInt16(Globals.ThisAddIn.Application.Selection.LanguageID);
                     if ((wLangID != 1049) && (wLangID != 1058)) wLangID = 1049;
                     uint nResult = PrepareHyphenator(wLangID, 1);
                     if (nResult > 0)
@@ -320,7 +320,7 @@ namespace TryAddin
         {
             try
             {
-                if (((Word.Application)Globals.ThisAddIn.Application).Selection != null)
+                if (Globals.ThisAddIn.Application.Selection != null)
                 {
                     // Removal always prepares for 1049. A zero return means nothing to do, and
                     // otherwise the value is the symbol to strip.
@@ -343,7 +343,7 @@ namespace TryAddin
         {
             try
             {
-                if (((Word.Application)Globals.ThisAddIn.Application).Selection != null)
+                if (Globals.ThisAddIn.Application.Selection != null)
                 {
                     oAnnotation = new Annotation();
                     IntPtr[] arrDelegates_ = oAnnotation.CreateDelegates();
@@ -438,8 +438,8 @@ namespace TryAddin
 		{
 			// The end is taken before collapsing, because the caret is finally parked at this
 			// adjusted position.
-			int selpos = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
-			((Word.Application)Globals.ThisAddIn.Application).Selection.End = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
+			int selpos = Globals.ThisAddIn.Application.Selection.End;
+			Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.Start;
 			uint nBack = 0;
 
 			string InsHyphExpr = "";
@@ -454,7 +454,7 @@ namespace TryAddin
 					{
 						if (hyphChars[i] == nSymbol)//Нужно вставить мягкий перенос
 						{
-							((Word.Application)Globals.ThisAddIn.Application).Selection.TypeText(InsHyphExpr);
+							Globals.ThisAddIn.Application.Selection.TypeText(InsHyphExpr);
 							selpos++;
 						}
 						else
@@ -462,7 +462,7 @@ namespace TryAddin
 							Object unit = Word.WdUnits.wdCharacter;
 							Object count = 1;
 							Object mv = Word.WdMovementType.wdMove;
-							((Word.Application)Globals.ThisAddIn.Application).Selection.MoveRight(ref unit, ref count, ref mv);
+							Globals.ThisAddIn.Application.Selection.MoveRight(ref unit, ref count, ref mv);
 						}
 					}
 				}
@@ -477,10 +477,10 @@ namespace TryAddin
 					{
 						if (hyphChars[i] == nSymbol)//Нужно удалить мягкий перенос
 						{
-							((Word.Application)Globals.ThisAddIn.Application).Selection.End++;
+							Globals.ThisAddIn.Application.Selection.End++;
 							Object unit = Word.WdUnits.wdCharacter;
 							Object count = 1;
-							((Word.Application)Globals.ThisAddIn.Application).Selection.Delete(ref unit, ref count);
+							Globals.ThisAddIn.Application.Selection.Delete(ref unit, ref count);
 							selpos--;
 							nBack++;
 						}
@@ -489,13 +489,13 @@ namespace TryAddin
 							Object unit = Word.WdUnits.wdCharacter;
 							Object count = 1;
 							Object mvt = Word.WdMovementType.wdMove;
-							((Word.Application)Globals.ThisAddIn.Application).Selection.MoveRight(ref unit, ref count, ref mvt);
+							Globals.ThisAddIn.Application.Selection.MoveRight(ref unit, ref count, ref mvt);
 						}
 					}
 				}
 			}
-			((Word.Application)Globals.ThisAddIn.Application).Selection.Start = selpos;
-			((Word.Application)Globals.ThisAddIn.Application).Selection.End = selpos;
+			Globals.ThisAddIn.Application.Selection.Start = selpos;
+			Globals.ThisAddIn.Application.Selection.End = selpos;
 			return nBack;
 		}
 
@@ -545,13 +545,13 @@ namespace TryAddin
 		/// </summary>
 		private void HyphDoc(bool bForward, int nSymbol, ushort wLangID)
 		{
-			Word.Selection sel = ((Word.Application)Globals.ThisAddIn.Application).Selection;
+			Word.Selection sel = Globals.ThisAddIn.Application.Selection;
 			bool bSelection = sel.Start != sel.End;
 			int nStart = sel.Start;
-			int nEnd = bSelection ? sel.End : ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Content.End;
+			int nEnd = bSelection ? sel.End : Globals.ThisAddIn.Application.ActiveDocument.Content.End;
 			Object start = nStart;
 			Object end = nEnd;
-			string strText = ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Range(ref start, ref end).Text;
+			string strText = Globals.ThisAddIn.Application.ActiveDocument.Range(ref start, ref end).Text;
 			int nShift = 0;
 			int nDialog = bSelection ? DIALOG_END_OF_SELECTION : ((nStart == 0) ? DIALOG_END_OF_ALL : DIALOG_END_OF_DOCUMENT);
 
@@ -588,7 +588,7 @@ namespace TryAddin
 
         private void btnFind_Click(object sender, RibbonControlEventArgs e)
         {
-            if (((Word.Application)Globals.ThisAddIn.Application).Selection != null)
+            if (Globals.ThisAddIn.Application.Selection != null)
             {
                 // Fresh delegates are created on every click, which replaces the previous ones.
                 ocbd = new ORFO_CallBackFindDelegate(ORFO_CallBackFind);
@@ -604,7 +604,7 @@ namespace TryAddin
 
         private void btnReplace_Click(object sender, RibbonControlEventArgs e)
         {
-            if (((Word.Application)Globals.ThisAddIn.Application).Selection != null)
+            if (Globals.ThisAddIn.Application.Selection != null)
             {
                 ocbd = new ORFO_CallBackFindDelegate(ORFO_CallBackFind);
                 opsd = new ORFO_ProcessSelectionDelegate(ORFO_ProcessSelection);
@@ -644,17 +644,17 @@ namespace TryAddin
             object FindString = sIn; 
             if (bForward > 0)
             {
-                ((Word.Application)Globals.ThisAddIn.Application).Selection.Start =((Word.Application)Globals.ThisAddIn.Application).Selection.End + 1;
-                ((Word.Application)Globals.ThisAddIn.Application).Selection.End = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
+                Globals.ThisAddIn.Application.Selection.Start =Globals.ThisAddIn.Application.Selection.End + 1;
+                Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.Start;
             }
             else
             {
-                ((Word.Application)Globals.ThisAddIn.Application).Selection.End = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start - 1;
-                ((Word.Application)Globals.ThisAddIn.Application).Selection.Start = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;            
+                Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.Start - 1;
+                Globals.ThisAddIn.Application.Selection.Start = Globals.ThisAddIn.Application.Selection.End;            
             }
 
-            int nStartSel = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
-            int	nEndSel = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
+            int nStartSel = Globals.ThisAddIn.Application.Selection.Start;
+            int	nEndSel = Globals.ThisAddIn.Application.Selection.End;
 
             object wrap = Word.WdFindWrap.wdFindStop;
             object replace = Word.WdReplace.wdReplaceNone;
@@ -667,11 +667,11 @@ namespace TryAddin
             matches=IsSearchWildCard(sIn);
             object replaceWith = "";
 
-            ((Word.Application)Globals.ThisAddIn.Application).Selection.Find.Execute(ref FindString, ref fcase, ref matches,
+            Globals.ThisAddIn.Application.Selection.Find.Execute(ref FindString, ref fcase, ref matches,
             ref matches, ref fcase, ref fcase, ref fbackward, ref wrap, ref fcase, ref replaceWith, ref replace, ref fcase,
             ref fcase, ref fcase, ref fcase);
 
-            if (((Word.Application)Globals.ThisAddIn.Application).Selection.Find.Found)
+            if (Globals.ThisAddIn.Application.Selection.Find.Found)
             {
 	            object Unit, Count,mvt;
 
@@ -681,11 +681,11 @@ namespace TryAddin
 		            Unit = Word.WdUnits.wdCharacter;
 		            Count = 1;
 		            mvt = Word.WdMovementType.wdMove;
-		            nStartDelim = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
+		            nStartDelim = Globals.ThisAddIn.Application.Selection.Start;
 		            nEndDelim = nStartDelim;
 
-    		        strBufOut = ((Word.Application)Globals.ThisAddIn.Application).Selection.Text;//Back refers to start
-                    ((Word.Application)Globals.ThisAddIn.Application).Selection.MoveLeft(ref Unit, ref Count, ref mvt);//Move one char to the left
+    		        strBufOut = Globals.ThisAddIn.Application.Selection.Text;//Back refers to start
+                    Globals.ThisAddIn.Application.Selection.MoveLeft(ref Unit, ref Count, ref mvt);//Move one char to the left
     		        // Starts at index 1 and grows nEndDelim one character at a time until a
     		        // delimiter or space, so the backward hit is widened to the word that begins
     		        // at the match start.
@@ -702,24 +702,24 @@ namespace TryAddin
 
 		            Object start = nStartDelim;
 		            Object end = nEndDelim;
-		            ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Range(ref start,ref end).Select();
-		            strBufOut =((Word.Application)Globals.ThisAddIn.Application).Selection.Text;
+		            Globals.ThisAddIn.Application.ActiveDocument.Range(ref start,ref end).Select();
+		            strBufOut =Globals.ThisAddIn.Application.Selection.Text;
 		            sIn = strBufOut;	
 	            }
 	            Unit = Word.WdUnits.wdWord;
-	            ((Word.Application)Globals.ThisAddIn.Application).Selection.Expand(ref Unit);
-	            ((Word.Application)Globals.ThisAddIn.Application).Selection.ExtendMode = false;//cancel extend mode
+	            Globals.ThisAddIn.Application.Selection.Expand(ref Unit);
+	            Globals.ThisAddIn.Application.Selection.ExtendMode = false;//cancel extend mode
 	            /* Handling selection */
 	            if (SelStart!=SelEnd) // Selection Present
 	            {
 		            // A preserved selection bounds the search. A match that reaches past its end
 		            // going forward, or before its start going backward, restores the caret and
 		            // reports SELECTION_FINISHED instead of the match.
-		            if((bForward>0 && SelEnd < ((Word.Application)Globals.ThisAddIn.Application).Selection.End)||(bForward == 0 && SelStart > ((Word.Application)Globals.ThisAddIn.Application).Selection.Start))
+		            if((bForward>0 && SelEnd < Globals.ThisAddIn.Application.Selection.End)||(bForward == 0 && SelStart > Globals.ThisAddIn.Application.Selection.Start))
 		            {
 			            nRetCode = SELECTION_FINISHED;//For RTF functions
-                    	((Word.Application)Globals.ThisAddIn.Application).Selection.Start = nStartSel;
-    					((Word.Application)Globals.ThisAddIn.Application).Selection.End = nEndSel;
+                    	Globals.ThisAddIn.Application.Selection.Start = nStartSel;
+    					Globals.ThisAddIn.Application.Selection.End = nEndSel;
     	          		return;
 		            }
 
@@ -734,16 +734,16 @@ namespace TryAddin
 		            // With a preserved selection, a failed find also ends the selection pass and
 		            // restores the caret.
 		            nRetCode = SELECTION_FINISHED;//For RTF functions
-                    ((Word.Application)Globals.ThisAddIn.Application).Selection.Start = nStartSel;
-	    				((Word.Application)Globals.ThisAddIn.Application).Selection.End = nEndSel;
+                    Globals.ThisAddIn.Application.Selection.Start = nStartSel;
+	    				Globals.ThisAddIn.Application.Selection.End = nEndSel;
 	          		return;					
 	            }
 
 	            /* Check what found */
-	        if (((Word.Application)Globals.ThisAddIn.Application).Selection.End != ((Word.Application)Globals.ThisAddIn.Application).Selection.Start)
+	        if (Globals.ThisAddIn.Application.Selection.End != Globals.ThisAddIn.Application.Selection.Start)
 	        {
 
-                strBufOut = ((Word.Application)Globals.ThisAddIn.Application).Selection.Text;
+                strBufOut = Globals.ThisAddIn.Application.Selection.Text;
 	            // Trims trailing delimiters and spaces one character at a time. The selection
 	            // shrinks together with the text, so the reported start and end match the word
 	            // written to lpFound.
@@ -753,8 +753,8 @@ namespace TryAddin
 		            {
 			            break;
 		            }
-		            ((Word.Application)Globals.ThisAddIn.Application).Selection.End = ((Word.Application)Globals.ThisAddIn.Application).Selection.End - 1;
-		            strBufOut =((Word.Application)Globals.ThisAddIn.Application).Selection.Text;
+		            Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.End - 1;
+		            strBufOut =Globals.ThisAddIn.Application.Selection.Text;
 	            }
                 // The trailing null is included in the copy, so the native buffer must hold at
                 // least the word length plus one UTF-16 unit.
@@ -762,8 +762,8 @@ namespace TryAddin
 		        /* Copy to del area */
 		        Marshal.Copy(local.ToCharArray(), 0, lpFound, local.Length);
 		        nRetCode = WORD_FOUND;
-		        nStartWord = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
-		        nEndWord = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
+		        nStartWord = Globals.ThisAddIn.Application.Selection.Start;
+		        nEndWord = Globals.ThisAddIn.Application.Selection.End;
              }
             
         }
@@ -777,21 +777,21 @@ namespace TryAddin
         {
             if(bPreserve > 0)
 	        {
-		        SelStart = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
-    		    SelEnd = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
+		        SelStart = Globals.ThisAddIn.Application.Selection.Start;
+    		    SelEnd = Globals.ThisAddIn.Application.Selection.End;
 		        nSelStart = SelStart;
 		        nSelEnd = SelEnd;
-                SelWas = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start != ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
+                SelWas = Globals.ThisAddIn.Application.Selection.Start != Globals.ThisAddIn.Application.Selection.End;
 		
 		        if(bDirection > 0)
-                    ((Word.Application)Globals.ThisAddIn.Application).Selection.End = ((Word.Application)Globals.ThisAddIn.Application).Selection.Start;
+                    Globals.ThisAddIn.Application.Selection.End = Globals.ThisAddIn.Application.Selection.Start;
 		        else
-                    ((Word.Application)Globals.ThisAddIn.Application).Selection.Start = ((Word.Application)Globals.ThisAddIn.Application).Selection.End;
+                    Globals.ThisAddIn.Application.Selection.Start = Globals.ThisAddIn.Application.Selection.End;
 		        return;
 	        }
 	
-	        ((Word.Application)Globals.ThisAddIn.Application).Selection.Start = SelStart;
-	        ((Word.Application)Globals.ThisAddIn.Application).Selection.End = SelEnd;
+	        Globals.ThisAddIn.Application.Selection.Start = SelStart;
+	        Globals.ThisAddIn.Application.Selection.End = SelEnd;
         }
 
         /// <summary>
@@ -801,8 +801,8 @@ namespace TryAddin
         /// </summary>
         private void ORFO_ServiceCallBack(int Command, ref int RetCode, IntPtr lpReplStr, int StrLen)
         {
-            Word.Selection sel = ((Word.Application)Globals.ThisAddIn.Application).Selection;
-            int nDocEnd = ((Word.Application)Globals.ThisAddIn.Application).ActiveDocument.Content.End;
+            Word.Selection sel = Globals.ThisAddIn.Application.Selection;
+            int nDocEnd = Globals.ThisAddIn.Application.ActiveDocument.Content.End;
             switch (Command)
             {
                 case IsBeginningOfDocument:
