@@ -109,17 +109,17 @@ namespace TryAddin
     public static void EditFind(System.IntPtr lpStr, int nLength, int wMask)
     {
       String pFindText = Marshal.PtrToStringUni(lpStr, nLength);
-      object FindText = (object)pFindText;
-      object NoMatch = (object)false;
-      object ReplaceWith = (object)"";
-      object Forward = (object)((wMask & 1) != 0);
-      object Wrap = (object)(((wMask & 128) != 0) ? Word.WdFindWrap.wdFindContinue : Word.WdFindWrap.wdFindStop);
-      object Format = (object)((wMask & 64) != 0);
-      object MatchWildcards = (object)((wMask & 8) != 0);
-      object MatchWholeWord = (object)((wMask & 2) != 0);
-      object MatchSoundsLike = (object)((wMask & 16) != 0);
-      object MatchCase = (object)((wMask & 4) != 0);
-      object Replace = (object)(Word.WdReplace.wdReplaceNone);
+      object FindText = pFindText;
+      object NoMatch = false;
+      object ReplaceWith = "";
+      object Forward = (wMask & 1) != 0;
+      object Wrap = ((wMask & 128) != 0) ? Word.WdFindWrap.wdFindContinue : Word.WdFindWrap.wdFindStop;
+      object Format = (wMask & 64) != 0;
+      object MatchWildcards = (wMask & 8) != 0;
+      object MatchWholeWord = (wMask & 2) != 0;
+      object MatchSoundsLike = (wMask & 16) != 0;
+      object MatchCase = (wMask & 4) != 0;
+      object Replace = Word.WdReplace.wdReplaceNone;
       Globals.ThisAddIn.Application.Selection.Find.Execute(ref FindText, ref MatchCase, ref MatchWholeWord, ref MatchWildcards,
                                                              ref MatchSoundsLike, ref NoMatch, ref Forward,
                                                              ref Wrap, ref Format, ref ReplaceWith,
@@ -136,24 +136,24 @@ namespace TryAddin
     {
       String pFindText = Marshal.PtrToStringUni(lpFindStr, nFindLength);
       String pReplaceText = Marshal.PtrToStringUni(lpReplaceStr, nReplaceLength);
-      object FindText = (object)pFindText;
-      object NoMatch = (object)false;
-      object Forward = (object)((wMask & 1) != 0);
-      object Wrap = (object)(((wMask & 128) != 0) ? Word.WdFindWrap.wdFindContinue : Word.WdFindWrap.wdFindStop);
-      object Format = (object)((wMask & 64) != 0);
-      object MatchWildcards = (object)((wMask & 8) != 0);
-      object MatchWholeWord = (object)((wMask & 2) != 0);
-      object MatchSoundsLike = (object)((wMask & 16) != 0);
-      object MatchCase = (object)((wMask & 4) != 0);
-      object Replace = (object)(Word.WdReplace.wdReplaceNone);
-      object ReplaceWith = (object)pReplaceText;
+      object FindText = pFindText;
+      object NoMatch = false;
+      object Forward = (wMask & 1) != 0;
+      object Wrap = ((wMask & 128) != 0) ? Word.WdFindWrap.wdFindContinue : Word.WdFindWrap.wdFindStop;
+      object Format = (wMask & 64) != 0;
+      object MatchWildcards = (wMask & 8) != 0;
+      object MatchWholeWord = (wMask & 2) != 0;
+      object MatchSoundsLike = (wMask & 16) != 0;
+      object MatchCase = (wMask & 4) != 0;
+      object Replace = Word.WdReplace.wdReplaceNone;
+      object ReplaceWith = pReplaceText;
       // A replace mode is used only when its bit is set in both wMask and wFlags. The 1024 test
       // runs second, so replace-all wins when both bits are set. With neither bit set this only
       // finds.
       if ((wMask & wFlags & 512) != 0)
-        Replace = (object)(Word.WdReplace.wdReplaceOne);
+        Replace = Word.WdReplace.wdReplaceOne;
       if ((wMask & wFlags & 1024) != 0)
-        Replace = (object)(Word.WdReplace.wdReplaceAll);
+        Replace = Word.WdReplace.wdReplaceAll;
       Globals.ThisAddIn.Application.Selection.Find.Execute(ref FindText, ref MatchCase, ref MatchWholeWord, ref MatchWildcards,
                                                             ref MatchSoundsLike, ref NoMatch, ref Forward,
                                                             ref Wrap, ref Format, ref ReplaceWith,
@@ -169,11 +169,11 @@ namespace TryAddin
     {
       String pFileName;
       pFileName = Marshal.PtrToStringUni(lpStr, nLength);
-      object FileName = (object)pFileName;
+      object FileName = pFileName;
 
-      object NewTemplate = (object)false;
-      object Visible = (object)true;
-      object DocumentType = (object)Word.WdNewDocumentType.wdNewBlankDocument;
+      object NewTemplate = false;
+      object Visible = true;
+      object DocumentType = Word.WdNewDocumentType.wdNewBlankDocument;
       Globals.ThisAddIn.Application.Documents.Add(ref FileName, ref NewTemplate, ref DocumentType, ref Visible);
     }
 
@@ -267,17 +267,17 @@ namespace TryAddin
     /// </summary>
     public static void CharLeft()
     {
-      object unit = (object)Word.WdUnits.wdCharacter;
-      object count = (object)(1);
-      object extend = (object)Word.WdMovementType.wdExtend;
+      object unit = Word.WdUnits.wdCharacter;
+      object count = 1;
+      object extend = Word.WdMovementType.wdExtend;
       Globals.ThisAddIn.Application.Selection.MoveLeft(ref unit, ref count, ref extend);
     }
 
     public static void CharRight()
     {
-      object unit = (object)Word.WdUnits.wdCharacter;
-      object count = (object)(1);
-      object extend = (object)Word.WdMovementType.wdMove;
+      object unit = Word.WdUnits.wdCharacter;
+      object count = 1;
+      object extend = Word.WdMovementType.wdMove;
       Globals.ThisAddIn.Application.Selection.MoveRight(ref unit, ref count, ref extend);
     }
 
@@ -289,10 +289,10 @@ namespace TryAddin
       String pItem = Marshal.PtrToStringUni(lpBookMark, nLength);
       try
       {
-        object Item = (object)(pItem);
-        object What = (object)(Word.WdGoToItem.wdGoToBookmark);
-        object Which = (object)(null);
-        object Count = (object)(null);
+        object Item = pItem;
+        object What = Word.WdGoToItem.wdGoToBookmark;
+        object Which = null;
+        object Count = null;
         Globals.ThisAddIn.Application.Selection.GoTo(ref What, ref Which, ref Count, ref Item);
       }
       catch (Exception) 
@@ -302,10 +302,10 @@ namespace TryAddin
 
     public static void EditGoToDest(IntPtr lpItem, int nLength)
     {
-      object Item = (object)Marshal.PtrToStringUni(lpItem, nLength);
-      object What = (object)(Word.WdGoToItem.wdGoToField);
-      object Which = (object)(null);
-      object Count = (object)(null);
+      object Item = Marshal.PtrToStringUni(lpItem, nLength);
+      object What = Word.WdGoToItem.wdGoToField;
+      object Which = null;
+      object Count = null;
       Globals.ThisAddIn.Application.Selection.GoTo(ref What, ref Which, ref Count, ref Item);
     }
 
@@ -346,12 +346,12 @@ namespace TryAddin
     /// </summary>
     public static void StartOfDocument(int nFlag)
     {
-      object extend = (object)Word.WdMovementType.wdExtend;
-      object unit = (object)Word.WdUnits.wdStory;
+      object extend = Word.WdMovementType.wdExtend;
+      object unit = Word.WdUnits.wdStory;
 
       if (nFlag == Convert.ToInt32(Word.WdMovementType.wdMove))
       {
-        extend = (object)Word.WdMovementType.wdMove;
+        extend = Word.WdMovementType.wdMove;
       }
       Globals.ThisAddIn.Application.Selection.HomeKey(ref unit, ref extend);
     }
@@ -361,12 +361,12 @@ namespace TryAddin
     /// </summary>
     public static void EndOfDocument(int nFlag)
     {
-      object extend = (object)Word.WdMovementType.wdExtend;
-      object unit = (object)Word.WdUnits.wdStory;
+      object extend = Word.WdMovementType.wdExtend;
+      object unit = Word.WdUnits.wdStory;
 
       if (nFlag == Convert.ToInt32(Word.WdMovementType.wdMove))
       {
-        extend = (object)Word.WdMovementType.wdMove;
+        extend = Word.WdMovementType.wdMove;
       }
       Globals.ThisAddIn.Application.Selection.EndKey(ref unit, ref extend);
     }
@@ -466,8 +466,8 @@ namespace TryAddin
     /// </summary>
     public static void EditClear(int nCountClear)
     {
-      object unit = (object)Word.WdUnits.wdCharacter;
-      object count = (object)(nCountClear);
+      object unit = Word.WdUnits.wdCharacter;
+      object count = nCountClear;
       Globals.ThisAddIn.Application.Selection.Range.Delete(ref unit,ref count);
     }
 
@@ -483,17 +483,17 @@ namespace TryAddin
     public static void FileClose(int nCloseFlag)
     {
       nCloseFlag = 2 - nCloseFlag;
-      object SaveFlag = (object)Word.WdSaveOptions.wdDoNotSaveChanges;
-      object FormatFlag = (object)Word.WdOriginalFormat.wdOriginalDocumentFormat;
-      object Route = (object)false;
+      object SaveFlag = Word.WdSaveOptions.wdDoNotSaveChanges;
+      object FormatFlag = Word.WdOriginalFormat.wdOriginalDocumentFormat;
+      object Route = false;
 
       if (nCloseFlag == 1)
       {
-        SaveFlag = (object)Word.WdSaveOptions.wdPromptToSaveChanges;
+        SaveFlag = Word.WdSaveOptions.wdPromptToSaveChanges;
       }
       if (nCloseFlag == 2)
       {
-        SaveFlag = (object)Word.WdSaveOptions.wdSaveChanges;
+        SaveFlag = Word.WdSaveOptions.wdSaveChanges;
       }
       Word._Document doc = Globals.ThisAddIn.Application.ActiveDocument;
       doc.Close(ref SaveFlag, ref FormatFlag, ref Route);
@@ -540,8 +540,8 @@ namespace TryAddin
     /// </summary>
     public static void CmpBookMarks(ref int Same, IntPtr lpBookmark1, int nLength1, IntPtr lpBookmark2, int nLength2)
     {
-      object Index1 = (object)Marshal.PtrToStringUni(lpBookmark1, nLength1);
-      object Index2 = (object)Marshal.PtrToStringUni(lpBookmark2, nLength2);
+      object Index1 = Marshal.PtrToStringUni(lpBookmark1, nLength1);
+      object Index2 = Marshal.PtrToStringUni(lpBookmark2, nLength2);
       Word.Bookmarks marks = Globals.ThisAddIn.Application.ActiveDocument.Bookmarks;
       if (!marks.Exists((String)Index1) || !marks.Exists((String)Index2))
       {
@@ -564,7 +564,7 @@ namespace TryAddin
 
     public static void DeleteBookMark1(IntPtr lpString, int nLength)
     {
-      object Index = (object)Marshal.PtrToStringUni(lpString, nLength);
+      object Index = Marshal.PtrToStringUni(lpString, nLength);
       if (Globals.ThisAddIn.Application.ActiveDocument.Bookmarks.Exists((String)Index))
       {
         Globals.ThisAddIn.Application.ActiveDocument.Bookmarks.Item(ref Index).Delete();
@@ -577,13 +577,13 @@ namespace TryAddin
     /// </summary>
     public static void SetStartOfBookMark(IntPtr lpBookmark1, int nLength1, IntPtr lpBookmark2, int nLength2)
     {
-      object Index = (object)Marshal.PtrToStringUni(lpBookmark1, nLength1);
+      object Index = Marshal.PtrToStringUni(lpBookmark1, nLength1);
       String pName2 = (nLength2 > 0) ? Marshal.PtrToStringUni(lpBookmark2, nLength2) : "";
       Word.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
       if (doc.Bookmarks.Exists((String)Index))
       {
-        object Start = (object)doc.Bookmarks.Item(ref Index).Start;
-        object Range = (object)doc.Range(ref Start, ref Start);
+        object Start = doc.Bookmarks.Item(ref Index).Start;
+        object Range = doc.Range(ref Start, ref Start);
         doc.Bookmarks.Add((pName2.Length > 0) ? pName2 : (String)Index, ref Range);
       }
     }
@@ -610,8 +610,8 @@ namespace TryAddin
     /// </summary>
     public static void GetText(IntPtr lpStr, int nBufSize, int nStart, int nEnd)
     {
-      object startRange = (object)nStart;
-      object endRange = (object)nEnd;
+      object startRange = nStart;
+      object endRange = nEnd;
       String pBuffer = Globals.ThisAddIn.Application.ActiveDocument.Range(ref startRange, ref endRange).Text + '\0';
       int length = pBuffer.Length;
       if (length > 0)
@@ -655,16 +655,16 @@ namespace TryAddin
         Globals.ThisAddIn.Application.Selection.Start   = nOldSelStart - 1;
       }
 
-      object ReplaceWith = (object)"";
-      object Replace = (object)(Word.WdReplace.wdReplaceNone);
-      object Wrap = (object)Word.WdFindWrap.wdFindContinue;
-      object NoMatch = (object)false;
-      object FindText = (object)Marshal.PtrToStringUni(lpStr,nLength);
-      object Forward = (object)(fTowardsBegin == 0);
+      object ReplaceWith = "";
+      object Replace = Word.WdReplace.wdReplaceNone;
+      object Wrap = Word.WdFindWrap.wdFindContinue;
+      object NoMatch = false;
+      object FindText = Marshal.PtrToStringUni(lpStr,nLength);
+      object Forward = fTowardsBegin == 0;
       // Wildcards are switched on when '[' or '<' appears anywhere, the first character included.
       // For example "a[bc]" and "<word" both match with wildcards.
-      object MatchWildcards = (object)((Marshal.PtrToStringUni(lpStr, nLength)).IndexOfAny(new char[]{'[','<'}) >= 0);
-      object MatchCase = (object)(fMatchCase != 0);
+      object MatchWildcards = (Marshal.PtrToStringUni(lpStr, nLength)).IndexOfAny(new char[]{'[','<'}) >= 0;
+      object MatchCase = fMatchCase != 0;
       Globals.ThisAddIn.Application.Selection.Find.ClearFormatting();
       // The wildcard flag is passed in both the whole-word and wildcard positions. The search
       // always wraps, whatever direction is given.
@@ -727,13 +727,13 @@ namespace TryAddin
     /// </summary>
     public static void ParaDown(int nCount, int fSelect)
     {
-      object MovementType = (object)Word.WdMovementType.wdMove;
+      object MovementType = Word.WdMovementType.wdMove;
       if (fSelect != Convert.ToInt32(Word.WdMovementType.wdMove))
       {
-        MovementType = (object)Word.WdMovementType.wdExtend;
+        MovementType = Word.WdMovementType.wdExtend;
       }
-      object Unit = (object)Word.WdUnits.wdParagraph;
-      object Count = (object)nCount;
+      object Unit = Word.WdUnits.wdParagraph;
+      object Count = nCount;
       Globals.ThisAddIn.Application.Selection.MoveDown(ref Unit, ref Count, ref MovementType);
     }
 
@@ -743,13 +743,13 @@ namespace TryAddin
     /// </summary>
     public static void ParaUp(int nCount, int fSelect)
     {
-      object MovementType = (object)Word.WdMovementType.wdMove;
+      object MovementType = Word.WdMovementType.wdMove;
       if (fSelect != Convert.ToInt32(Word.WdMovementType.wdMove))
       {
-        MovementType = (object)Word.WdMovementType.wdExtend;
+        MovementType = Word.WdMovementType.wdExtend;
       }
-      object Unit = (object)Word.WdUnits.wdParagraph;
-      object Count = (object)nCount;
+      object Unit = Word.WdUnits.wdParagraph;
+      object Count = nCount;
       Globals.ThisAddIn.Application.Selection.MoveUp(ref Unit, ref Count, ref MovementType);
     }
   }
