@@ -324,8 +324,8 @@ namespace TryAddin
                 {
                     // Removal always prepares for 1049. A zero return means nothing to do, and
                     // otherwise the value is the symbol to strip.
-                    uint nNotFoundSymbol = UnHyphenatePrepare(1049);
-                    if (nNotFoundSymbol > 0) HyphDoc(false, (int)nNotFoundSymbol, 0);
+                    uint nSymbol = UnHyphenatePrepare(1049);
+                    if (nSymbol > 0) HyphDoc(false, (int)nSymbol, 0);
                 }
             }
             catch (Exception ex)
@@ -346,8 +346,8 @@ namespace TryAddin
                 if (Globals.ThisAddIn.Application.Selection != null)
                 {
                     oAnnotation = new Annotation();
-                    IntPtr[] arrDelegates_ = oAnnotation.CreateDelegates();
-                    Annotation(arrDelegates_, 62);
+                    IntPtr[] arrDelegates = oAnnotation.CreateDelegates();
+                    Annotation(arrDelegates, 62);
                 }
             }
             catch (Exception ex)
@@ -365,46 +365,46 @@ namespace TryAddin
 		/// </summary>
 		public static bool IsValid(string ltr, int lang, int opt)
 		{
-			string strAlphaRusUpCaps;
-            string strAlphaRLowCaps = "";
-            string strAlphaRusUpAccent = "";
+			string strAlphaCyrillic;
+            string strAlphaCyrillicExtra = "";
+            string strAlphaLatinAccent = "";
             string strAlphaRusLowAccent = "";
 			string punct;
 			string digits;
             bool IsValidChar = false;
 
- 			strAlphaRusUpCaps="";
-			strAlphaRusUpAccent="";
+ 			strAlphaCyrillic="";
+			strAlphaLatinAccent="";
 
 			// Offsets 0 and 32 add 1040..1071 and 1072..1103 to the Cyrillic table, and 192..223
 			// and 224..255 to the accent table.
 			for (int offset = 0; offset <= 32; offset += 32)
 			{
 				for (int i = (1040 + offset); i <= (1071 + offset); i++)
-					strAlphaRusUpCaps += Convert.ToChar(i);
+					strAlphaCyrillic += Convert.ToChar(i);
 				for (int i = (192+offset); i <= (223+offset); i++)
-					strAlphaRusUpAccent += Convert.ToChar(i);
+					strAlphaLatinAccent += Convert.ToChar(i);
 			}
 			// Offsets 0 and 80 add 1026..1039 and 1106..1119.
 			for (int offset = 0; offset <= 80; offset += 80)
 			{
 				for (int i = (1026+offset); i <= (1039+offset); i++)
-					strAlphaRLowCaps += Convert.ToChar(i);
+					strAlphaCyrillicExtra += Convert.ToChar(i);
 			}						
 
-			strAlphaRusUpCaps += Convert.ToChar(1025);
-			strAlphaRusUpCaps += Convert.ToChar(1105);
+			strAlphaCyrillic += Convert.ToChar(1025);
+			strAlphaCyrillic += Convert.ToChar(1105);
 			for (int i = 1168; i <= 1257; i++)
 			{
-				strAlphaRLowCaps += Convert.ToChar(i);
+				strAlphaCyrillicExtra += Convert.ToChar(i);
 			}
-			strAlphaRusUpAccent += Convert.ToChar(338);	
-			strAlphaRusUpAccent += Convert.ToChar(339);	
-			strAlphaRusUpCaps += strAlphaRLowCaps;
+			strAlphaLatinAccent += Convert.ToChar(338);	
+			strAlphaLatinAccent += Convert.ToChar(339);	
+			strAlphaCyrillic += strAlphaCyrillicExtra;
 
 
-			string strAlphaEngUpCaps = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
-			strAlphaEngUpCaps += strAlphaRusUpAccent;			
+			string strAlphaLatin = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
+			strAlphaLatin += strAlphaLatinAccent;			
 			digits = "1234567890";
 			// Code 31 is accepted with the punctuation, and opt 1 accepts it explicitly, so it is
 			// treated as part of a word.
@@ -414,18 +414,18 @@ namespace TryAddin
             {
             	case 0: //IsChar
             		if (lang == 1049 || lang == 1058)
-						IsValidChar = (strAlphaRusUpCaps.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0));
+						IsValidChar = (strAlphaCyrillic.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0));
 					else
-						IsValidChar = (strAlphaEngUpCaps.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0));				
+						IsValidChar = (strAlphaLatin.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0));				
             		break;
             	case 1: //IsDelim
-            		IsValidChar = strAlphaEngUpCaps.IndexOf(ltr)>=0 || strAlphaRusUpCaps.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || ltr[0]==Convert.ToChar(31);
+            		IsValidChar = strAlphaLatin.IndexOf(ltr)>=0 || strAlphaCyrillic.IndexOf(ltr)>=0 || digits.IndexOf(ltr)>=0 || ltr[0]==Convert.ToChar(31);
             		break;
             	case 2: //IsValidNumber
             		if (lang == 1049 || lang == 1058)
-						IsValidChar = strAlphaRusUpCaps.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0);
+						IsValidChar = strAlphaCyrillic.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0);
 					else
-						IsValidChar = strAlphaEngUpCaps.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0);				
+						IsValidChar = strAlphaLatin.IndexOf(ltr)>=0 || (punct.IndexOf(ltr)>=0);				
             		break;
             }
 			return IsValidChar;
@@ -632,7 +632,7 @@ namespace TryAddin
             // Matches
             object matches = false; 
             // Search direction
-            object fbackward = (bForward > 0);
+            object fforward = (bForward > 0);
             // No case sensitive
             object fcase = false; 
             // Convert buffer to string
@@ -668,7 +668,7 @@ namespace TryAddin
             object replaceWith = "";
 
             Globals.ThisAddIn.Application.Selection.Find.Execute(ref FindString, ref fcase, ref matches,
-            ref matches, ref fcase, ref fcase, ref fbackward, ref wrap, ref fcase, ref replaceWith, ref replace, ref fcase,
+            ref matches, ref fcase, ref fcase, ref fforward, ref wrap, ref fcase, ref replaceWith, ref replace, ref fcase,
             ref fcase, ref fcase, ref fcase);
 
             if (Globals.ThisAddIn.Application.Selection.Find.Found)
@@ -758,9 +758,9 @@ namespace TryAddin
 	            }
                 // The trailing null is included in the copy, so the native buffer must hold at
                 // least the word length plus one UTF-16 unit.
-                string local  = strBufOut + "\0";
+                string strFound = strBufOut + "\0";
 		        /* Copy to del area */
-		        Marshal.Copy(local.ToCharArray(), 0, lpFound, local.Length);
+		        Marshal.Copy(strFound.ToCharArray(), 0, lpFound, strFound.Length);
 		        nRetCode = WORD_FOUND;
 		        nStartWord = Globals.ThisAddIn.Application.Selection.Start;
 		        nEndWord = Globals.ThisAddIn.Application.Selection.End;
