@@ -167,9 +167,7 @@ namespace TryAddin
     /// </summary>
     public static void FileNew(IntPtr lpStr, int nLength)
     {
-      String pFileName;
-      pFileName = Marshal.PtrToStringUni(lpStr, nLength);
-      object FileName = pFileName;
+      object FileName = Marshal.PtrToStringUni(lpStr, nLength);
 
       object NewTemplate = false;
       object Visible = true;
